@@ -6,8 +6,7 @@ public class Rotate : MonoBehaviour
 
     void Update()
     {
-        // Rotate is relative, so the passed angles are added on top of the current rotation each
-        // frame.
-        transform.Rotate(transform.eulerAngles + new Vector3(0, 0, rotateSpeed * Time.deltaTime));
+        // Rotate is relative, so only this frame's step is passed.
+        transform.Rotate(0, 0, rotateSpeed * Time.deltaTime);
     }
 }
