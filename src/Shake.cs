@@ -28,10 +28,10 @@ public class Shake : MonoBehaviour
         {
             return;
         }
-        shakeAmount = Mathf.Max(shakeAmount - fadeSpeed * Time.deltaTime, 0);
         if (shakeAmount > 0)
         {
             transform.localPosition = restPosition + new Vector3(Random.Range(-shakeAmount, shakeAmount), Random.Range(-shakeAmount, shakeAmount));
+            shakeAmount = Mathf.Max(shakeAmount - fadeSpeed * Time.deltaTime, 0);
         }
         else
         {
