@@ -156,6 +156,11 @@ public class PlayerManager : MonoBehaviour
 
     void EliminatePlayer(GamePlayer player)
     {
+        // Keeps currentIndex on the same player, so the next advance skips nobody.
+        if (players.IndexOf(player) <= currentIndex)
+        {
+            currentIndex--;
+        }
         players.Remove(player);
 
         foreach (Ship ship in player.playerFleet.fleet)
