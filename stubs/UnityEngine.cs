@@ -110,10 +110,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Sprite()
-        {
-        }
-
         public Sprite(string name)
         {
             this.name = name;
@@ -132,10 +128,6 @@ namespace UnityEngine
         public bool activeInHierarchy
         {
             get { return !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
-
-        public GameObject() : this("New Game Object")
-        {
         }
 
         public GameObject(string name, params Type[] components)
@@ -583,7 +575,6 @@ namespace UnityEngine
     {
         public float orthographicSize = 5;
         public float aspect = 16f / 9f;
-        public bool orthographic = true;
     }
 
     public class CanvasGroup : Behaviour
@@ -613,11 +604,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.Error.WriteLine(message);
-        }
-
         public static void LogError(object message)
         {
             Console.Error.WriteLine(message);
