@@ -80,6 +80,9 @@ public class FrontEndFlow : MonoBehaviour {
                 playersInGame++;
             if (actions[i].raceSelected)
                 raceSelectedCount++;
+            // Slots that have not joined still show faction 1, so only joined slots are compared.
+            if (!actions[i].playerPlaying)
+                continue;
 
             if (lastFaction == 0) {
                 // TryParse leaves 0 when the text is empty or not a number, so the next slot is

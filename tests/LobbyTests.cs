@@ -13,9 +13,11 @@ public class LobbyTests
         Harness.Load(0);
         Harness.Input("1 Confirm");
         Harness.Input("3 Confirm");
+        Harness.Input("1 CycleCard 1");
+        Harness.Input("3 CycleCard 1");
         Harness.Input("1 Confirm");
         Harness.Input("3 Confirm");
-        Assert.Equal(5, FrontEndFlow.instance.countdown); // both ready, but on the same faction
+        Assert.Equal(5, FrontEndFlow.instance.countdown); // both ready, but on the same faction, 2
 
         Harness.Input("3 Cancel");
         Harness.Input("3 CycleCard 1");
@@ -28,12 +30,12 @@ public class LobbyTests
 
         PadInput.Wait(5.5f);
         Assert.Equal(1, EngineLoop.sceneIndex);
-        Assert.Equal(new List<int> { 0, 1 }, PlayerInfo.instance.playerFactions);
+        Assert.Equal(new List<int> { 1, 0 }, PlayerInfo.instance.playerFactions);
         PadInput.Wait(1);
         List<GamePlayer> players = PlayerManager.instance.players;
         Assert.Equal(2, players.Count);
-        Assert.Equal(0, players[0].faction);
-        Assert.Equal(1, players[1].faction);
+        Assert.Equal(1, players[0].faction);
+        Assert.Equal(0, players[1].faction);
         Assert.Empty(EngineLoop.errors);
     }
 
