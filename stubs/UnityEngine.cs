@@ -894,13 +894,7 @@ namespace UnityEngine
                 if (component is MonoBehaviour behaviour)
                 {
                     Disable(behaviour);
-                    foreach (Coroutine coroutine in coroutines.ToArray())
-                    {
-                        if (coroutine.owner == behaviour)
-                        {
-                            coroutine.Stop();
-                        }
-                    }
+                    StopCoroutines(behaviour);
                 }
             }
             foreach (Transform child in go.transform.children.ToArray())
@@ -942,15 +936,35 @@ namespace UnityEngine
             if (component is MonoBehaviour behaviour)
             {
                 Disable(behaviour);
-                if (behaviour.awoken)
-                {
-                    Call(behaviour, "OnDestroy");
-                }
-                behaviours.Remove(behaviour);
-                coroutines.RemoveAll(c => c.owner == behaviour);
+                StopCoroutines(behaviour);
+                Teardown(behaviour);
             }
             component.destroyed = true;
             component.gameObject.components.Remove(component);
+        }
+
+        static void StopCoroutines(MonoBehaviour behaviour)
+        {
+            foreach (Coroutine coroutine in coroutines.ToArray())
+            {
+                if (coroutine.owner == behaviour)
+                {
+                    coroutine.Stop();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Coroutines live only on active objects, and DestroyNow deactivates an active tree first,
+        /// so none is left here.
+        /// </summary>
+        static void Teardown(MonoBehaviour behaviour)
+        {
+            if (behaviour.awoken)
+            {
+                Call(behaviour, "OnDestroy");
+            }
+            behaviours.Remove(behaviour);
         }
 
         static void DestroyNow(GameObject go)
@@ -980,12 +994,7 @@ namespace UnityEngine
             {
                 if (component is MonoBehaviour behaviour)
                 {
-                    if (behaviour.awoken)
-                    {
-                        Call(behaviour, "OnDestroy");
-                    }
-                    behaviours.Remove(behaviour);
-                    coroutines.RemoveAll(c => c.owner == behaviour);
+                    Teardown(behaviour);
                 }
                 component.destroyed = true;
             }
