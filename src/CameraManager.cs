@@ -17,7 +17,7 @@ public class CameraManager : MonoBehaviour
     /// </summary>
     IEnumerator ZoomOverTime(float speed, float endSize)
     {
-        yield return 0.2f;
+        yield return new WaitForSeconds(0.2f);
 
         endSize = Mathf.Max(CameraConfig.instance.CameraBounds_SizeMin, endSize);
         endSize = Mathf.Min(CameraConfig.instance.CameraBounds_SizeMax, endSize);

@@ -148,6 +148,10 @@ public class FrontEndFlow : MonoBehaviour {
             if (actions[i].cancel) {
                 if (actions[i].raceSelected && !raceBypass) {
                     actions[i].raceSelected = false;
+                    if (readyObjects.Count > i && readyObjects != null) {
+                        readyObjects[i].SetActive(false);
+                        PlayerInfo.instance.activePlayers[i] = false;
+                    }
                 } else if (actions[i].factionSelected) {
                     if(raceBypass)
                         actions[i].raceSelected = false;
@@ -165,8 +169,9 @@ public class FrontEndFlow : MonoBehaviour {
             }
 
             // Throttles a held stick to one change per defautlTimeBetween seconds. The timer below
-            // grows every frame and resets on each change.
-            if (actions[i].leftRight != 0 && actions[i].cardCycleTimer > defautlTimeBetween && actions[i].playerPlaying) {
+            // grows every frame and resets on each change. playersInGame is last frame's count, so
+            // a player who joins on this frame cycles from the next one.
+            if (actions[i].leftRight != 0 && actions[i].cardCycleTimer > defautlTimeBetween && actions[i].playerPlaying && playersInGame > 0) {
                 if (!actions[i].factionSelected) {
                     //Cycle card left and right
                     if (actions[i].leftRight > 0) {

@@ -22,6 +22,7 @@ public class GameOver : MonoBehaviour {
 	public bool fadingIn = true;
 	public float fadeSpeed = 0.1f;
 	public Image fadeImage;
+	private Coroutine fade;
 	
 	// Use this for initialization
 	void Start () {
@@ -41,8 +42,8 @@ public class GameOver : MonoBehaviour {
 		SpinShip();
 		GetInput();
 		ProcessInput();
-		if (fadingIn) {
-			StartCoroutine(FadeIn());
+		if (fadingIn && fade == null) {
+			fade = StartCoroutine(FadeIn());
 		}
 	}
 

@@ -138,16 +138,20 @@ public class PlayerDeck : MonoBehaviour
 
     public void DrawCardFromTransmission(int drawAmount)
     {
-        // Uses <=, so a full hand still draws one more. A hand of 5 with handSize 5 grows to 6.
-        if(hand.Count <= handSize)
+        // Draws drawAmount cards. Uses <=, so a full hand still draws one more. A hand of 5 with
+        // handSize 5 grows to 6.
+        for (int i = 0; i < drawAmount; i++)
         {
-            if (deck.Count == 0)
+            if(hand.Count <= handSize)
             {
-                RefreshDeck();
+                if (deck.Count == 0)
+                {
+                    RefreshDeck();
+                }
+                CardInstance card = deck[Random.Range(0, deck.Count)];
+                deck.Remove(card);
+                hand.Add(card);
             }
-            CardInstance card = deck[Random.Range(0, deck.Count)];
-            deck.Remove(card);
-            hand.Add(card);
         }
     }
 }

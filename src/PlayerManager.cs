@@ -35,14 +35,15 @@ public class PlayerManager : MonoBehaviour
             Destroy(player.gameObject);
         }
         players.Clear();
+        factionCounters = new int[4];
 
         for (int i = 0; i < PlayerConfig.instance.playerCount; i++)
         {
             GameObject newPlayer = GameObject.Instantiate(PlayerConfig.instance.playerPrefab);
             players.Add(newPlayer.GetComponent<GamePlayer>());
             // The per-faction counter gives each duplicate of a faction its own number, which is
-            // used for colour tinting. The counters are never reset and faction values must stay
-            // below 4.
+            // used for colour tinting. The counters restart on each call and faction values must
+            // stay below 4.
             factionCounters[PlayerInfo.instance ? PlayerInfo.instance.playerFactions[i] : i]++;
             newPlayer.GetComponent<GamePlayer>().SetPlayerAndFaction(i, PlayerInfo.instance ? PlayerInfo.instance.playerFactions[i] : i, factionCounters[PlayerInfo.instance ? PlayerInfo.instance.playerFactions[i] : i]);
         }
@@ -187,7 +188,8 @@ public class PlayerManager : MonoBehaviour
         // Fewer than two distinct factions remaining ends the game.
         if(factionTwo == -1)
         {
-            if (PlayerInfo.instance != null)
+            // When the last players fall together, the faction found before the list emptied stays.
+            if (PlayerInfo.instance != null && players.Count > 0)
             {
                 PlayerInfo.instance.winningFaction = players[0].faction;
             }

@@ -20,8 +20,9 @@ public class ShipOrderHelper
         {
             endLoc = attackPath[attackPath.Count - 1];
             hitShip = MapManager.instance.GetGridEntry(attackPath[attackPath.Count - 1]).occupier;
-            // The attacker standing on its own last square is not counted as a hit.
-            if(hitShip == attacker)
+            // The attacker standing on its own last square, or a ship already dead, is not counted as
+            // a hit.
+            if(hitShip == attacker || (hitShip != null && hitShip.dead))
             {
                 hitShip = null;
             }

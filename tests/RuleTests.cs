@@ -43,6 +43,10 @@ public class RuleTests
         Assert.Equal(19, deck.deck.Count);
         deck.DrawCardFromTransmission(1);
         Assert.Equal(6, deck.hand.Count);
+
+        deck.hand.RemoveRange(0, 3);
+        deck.DrawCardFromTransmission(2);   // draws its whole amount
+        Assert.Equal(5, deck.hand.Count);
     }
 
     [Fact]
@@ -161,17 +165,22 @@ public class RuleTests
         Assert.Equal(1, EngineLoop.sceneIndex);
     }
 
-    [Fact]
-    public void EliminatingAnEarlierPlayerDoesNotSkipTheNextOne()
+    [Theory]
+    [InlineData(0)]   // an earlier player: the next advance goes on to player 4
+    [InlineData(2)]   // the current player, player 3: the turn passes at once to player 4
+    public void EliminatingAnEarlierOrTheCurrentPlayerDoesNotSkipTheNextOne(int eliminated)
     {
         Board.Match(4);
         List<GamePlayer> p = new List<GamePlayer>(PlayerManager.instance.players);
         PlayerManager.instance.AdvancePlayer();
         PlayerManager.instance.AdvancePlayer();
-        Harness.Ship(0, "mothership").dead = true;
+        Harness.Ship(eliminated, "mothership").dead = true;
 
         PlayerManager.instance.CullDeadPlayers();
-        PlayerManager.instance.AdvancePlayer();
+        if (eliminated == 0)
+        {
+            PlayerManager.instance.AdvancePlayer();
+        }
 
         Assert.Same(p[3], PlayerManager.instance.currentPlayer);
     }

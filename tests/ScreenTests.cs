@@ -11,6 +11,7 @@ public class ScreenTests
     public void CameraPansAndZoomsWithinBoundsAndFollowsTheTurnAndTheChosenShip()
     {
         Harness.Match();
+        PadInput.Wait(1); // the turn's zoom settles
         CameraConfig view = CameraConfig.instance;
         Transform camera = view.CameraTarget.transform;
         float size = view.GameCamera.orthographicSize;
