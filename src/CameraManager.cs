@@ -99,7 +99,7 @@ public class CameraManager : MonoBehaviour
         }
 
         // The step is scaled by the zoom size so panning feels the same speed at any zoom.
-        LeCamera.Translate((Vector3)(moveVector * CameraConfig.instance.CameraSpeed * Time.deltaTime * size));
+        LeCamera.Translate(moveVector * CameraConfig.instance.CameraSpeed * Time.deltaTime * size);
         // adjust to center in bounds if it has moved beyond
         FixCamera();
     }
@@ -114,9 +114,6 @@ public class CameraManager : MonoBehaviour
     public void ZoomCamera(float delta)
     {
         float size = CameraConfig.instance.GameCamera.orthographicSize;
-        float aspect = CameraConfig.instance.GameCamera.aspect;
-
-        Transform LeCamera = CameraConfig.instance.CameraTarget.transform;
 
         if (size < CameraConfig.instance.CameraBounds_SizeMax && delta > 0 || 
             size > CameraConfig.instance.CameraBounds_SizeMin && delta < 0)
