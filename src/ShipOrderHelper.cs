@@ -45,15 +45,15 @@ public class ShipOrderHelper
         Vector2 currentLoc = startLoc;
         Vector2 moveLoc = currentLoc;
         int moveCount = maxDistance;
-        bool ruptured = false;
+        bool outOfBounds = false;
         Ship hitShip = null;
-        while (!ruptured && hitShip == null && moveCount > 0)
+        while (!outOfBounds && hitShip == null && moveCount > 0)
         {
             Vector2 checkLoc = moveLoc + direction;
 
-            ruptured = !MapManager.instance.CheckInBounds(checkLoc);
+            outOfBounds = !MapManager.instance.CheckInBounds(checkLoc);
 
-            if (!ruptured)
+            if (!outOfBounds)
             {
                 moveLoc = checkLoc;
 
@@ -100,7 +100,7 @@ public class ShipOrderHelper
         while (!collision && iter < movement.Count)
         {
             currentDir = ShipConfig.DetermineDirection(currentDir, movement[iter]);
-            collision = !MapManager.instance.CheckInBounds(currentLoc + currentDir); ;
+            collision = !MapManager.instance.CheckInBounds(currentLoc + currentDir);
 
             if (!collision)
             {
