@@ -92,7 +92,7 @@ public class MapManager : MonoBehaviour
     /// </summary>
     bool CheckNoAdjacent(GridEntry gridEntry)
     {
-        bool validUp = CheckInBounds(gridEntry.location) && gridEntry.occupier == null;
+        bool validCenter = CheckInBounds(gridEntry.location) && gridEntry.occupier == null;
 
         bool validLeft = CheckInBounds(gridEntry.location + Vector2.left) && GetGridEntry(gridEntry.location + Vector2.left).occupier == null;
         bool validRight = CheckInBounds(gridEntry.location + Vector2.right) && GetGridEntry(gridEntry.location + Vector2.right).occupier == null;
@@ -100,7 +100,7 @@ public class MapManager : MonoBehaviour
         bool validUpper = CheckInBounds(gridEntry.location + Vector2.up) && GetGridEntry(gridEntry.location + Vector2.up).occupier == null;
         bool validLower = CheckInBounds(gridEntry.location + Vector2.down) && GetGridEntry(gridEntry.location + Vector2.down).occupier == null;
 
-        return validUp && validLeft && validRight && validUpper && validLower;
+        return validCenter && validLeft && validRight && validUpper && validLower;
     }
 
     public bool CheckInBounds(Vector2 target)
