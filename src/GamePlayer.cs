@@ -24,7 +24,6 @@ public class GamePlayer : MonoBehaviour
 
     public void SetPlayerAndFaction(int playerNum, int faction, int factionCount)
     {
-        playerDeck = GetComponent<PlayerDeck>();
         this.playerNum = playerNum;
         this.faction = faction;
         this.factionCount = factionCount;
