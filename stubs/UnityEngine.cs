@@ -419,11 +419,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
-        }
-
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 worldPosition = position;
@@ -476,14 +471,9 @@ namespace UnityEngine
 
         public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -552,16 +542,9 @@ namespace UnityEngine
         public float endWidth = 1;
         private Vector3[] positions = new Vector3[0];
 
-        public int positionCount => positions.Length;
-
         public void SetPositions(Vector3[] newPositions)
         {
             positions = (Vector3[])newPositions.Clone();
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return positions[index];
         }
     }
 
